@@ -32,7 +32,7 @@ namespace Report
         {
             System.Reflection.Module m = System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0];
             string v = m.FullyQualifiedName;
-            v = v.Substring(0, v.LastIndexOf("\\"));
+            v = v.Substring(0, v.LastIndexOf(Path.DirectorySeparatorChar));
             return v;
         }
         public Form1main formmain = new Form1main();
@@ -1228,7 +1228,7 @@ namespace Report
 
                 // Header cells below switch the shared font to white and back. This sets the black
                 // default before any cell is built.
-                HeaderAndFooterEvent.SetFont(BaseColor.BLACK, 12, iTextSharp.text.Font.NORMAL);
+                HeaderAndFooterEvent.SetFont(BaseColor.Black, 12, iTextSharp.text.Font.NORMAL);
 
                 PdfPTable tabled1 = null;
 
@@ -1398,7 +1398,7 @@ namespace Report
                                                     s2 = "全部管材";
                                                 }
 
-                                                tabled1.AddCell(PdfCell(s2, 1, 1, 4F, 6F, BaseColor.WHITE, 1, 1));
+                                                tabled1.AddCell(PdfCell(s2, 1, 1, 4F, 6F, BaseColor.White, 1, 1));
 
                                             }
                                         }
@@ -1451,14 +1451,14 @@ namespace Report
                                                 // The white font is in effect only while this header
                                                 // cell is built, and it is set back to black before
                                                 // the next cell.
-                                                HeaderAndFooterEvent.SetFont(BaseColor.WHITE, 12, iTextSharp.text.Font.NORMAL);
+                                                HeaderAndFooterEvent.SetFont(BaseColor.White, 12, iTextSharp.text.Font.NORMAL);
                                                 PdfPCell c = PdfCell(bt[i], 1, 1, 4F, 6F, new BaseColor(System.Drawing.Color.FromArgb(128, 128, 128)), 1, 1);
-                                                HeaderAndFooterEvent.SetFont(BaseColor.BLACK, 12, iTextSharp.text.Font.NORMAL);
+                                                HeaderAndFooterEvent.SetFont(BaseColor.Black, 12, iTextSharp.text.Font.NORMAL);
                                                 tabled1.AddCell(c);
                                             }
                                             else
                                             {
-                                                tabled1.AddCell(PdfCell(bt[i], 1, 1, 4F, 6F, BaseColor.WHITE, 1, 1));
+                                                tabled1.AddCell(PdfCell(bt[i], 1, 1, 4F, 6F, BaseColor.White, 1, 1));
                                             }
 
                                         }
@@ -1477,7 +1477,7 @@ namespace Report
 
                                                 // Cells fill the table row by row, so no row index
                                                 // is needed. Each data row adds columns − 1 cells.
-                                                tabled1.AddCell(PdfCell(s, 1, 1, 4F, 6F, BaseColor.WHITE, 1, 1));
+                                                tabled1.AddCell(PdfCell(s, 1, 1, 4F, 6F, BaseColor.White, 1, 1));
                                             }
                                         }
                                     }
@@ -1520,15 +1520,15 @@ namespace Report
                                             {
                                                 s2 = "管材代码";
                                             }
-                                            HeaderAndFooterEvent.SetFont(BaseColor.WHITE, 12, iTextSharp.text.Font.NORMAL);
+                                            HeaderAndFooterEvent.SetFont(BaseColor.White, 12, iTextSharp.text.Font.NORMAL);
                                             PdfPCell c = PdfCell(s2, 1, 1, 4F, 6F, new BaseColor(System.Drawing.Color.FromArgb(128, 128, 128)), 1, 1);
-                                            HeaderAndFooterEvent.SetFont(BaseColor.BLACK, 12, iTextSharp.text.Font.NORMAL);
+                                            HeaderAndFooterEvent.SetFont(BaseColor.Black, 12, iTextSharp.text.Font.NORMAL);
                                             tabled1.AddCell(c);
                                         }
                                         foreach (KeyValuePair<string, string> kv in gcdm)
                                         {
-                                            tabled1.AddCell(PdfCell(kv.Key, 1, 1, 4F, 6F, BaseColor.WHITE, 1, 1));
-                                            tabled1.AddCell(PdfCell(kv.Value, 1, 1, 4F, 6F, BaseColor.WHITE, 1, 1));
+                                            tabled1.AddCell(PdfCell(kv.Key, 1, 1, 4F, 6F, BaseColor.White, 1, 1));
+                                            tabled1.AddCell(PdfCell(kv.Value, 1, 1, 4F, 6F, BaseColor.White, 1, 1));
                                         }
                                         tabled1.HeadersInEvent = false;
                                         if (tabled1.Rows.Count != 1)
@@ -1565,9 +1565,9 @@ namespace Report
                                         {
                                             btm = "管材代码";
                                         }
-                                        HeaderAndFooterEvent.SetFont(BaseColor.WHITE, 12, iTextSharp.text.Font.NORMAL);
+                                        HeaderAndFooterEvent.SetFont(BaseColor.White, 12, iTextSharp.text.Font.NORMAL);
                                         PdfPCell c = PdfCell(btm, 1, 1, 4F, 6F, new BaseColor(System.Drawing.Color.FromArgb(128, 128, 128)), 1, 1);
-                                        HeaderAndFooterEvent.SetFont(BaseColor.BLACK, 12, iTextSharp.text.Font.NORMAL);
+                                        HeaderAndFooterEvent.SetFont(BaseColor.Black, 12, iTextSharp.text.Font.NORMAL);
                                         tabled1.AddCell(c);
                                     }
 
@@ -1581,7 +1581,7 @@ namespace Report
                                             {
                                                 s = gcdm[s];
                                             }
-                                            tabled1.AddCell(PdfCell(s, 1, 1, 4F, 6F, BaseColor.WHITE, 1, 1));
+                                            tabled1.AddCell(PdfCell(s, 1, 1, 4F, 6F, BaseColor.White, 1, 1));
                                         }
                                     }
                                     tabled1.HeadersInEvent = false;
@@ -1618,14 +1618,14 @@ namespace Report
                                 {
                                     if (columns != 2)
                                     {
-                                        HeaderAndFooterEvent.SetFont(BaseColor.WHITE, 12, iTextSharp.text.Font.NORMAL);
+                                        HeaderAndFooterEvent.SetFont(BaseColor.White, 12, iTextSharp.text.Font.NORMAL);
                                         PdfPCell c = PdfCell(bt[i], 1, 1, 4F, 6F, new BaseColor(System.Drawing.Color.FromArgb(128, 128, 128)), 1, 1);
-                                        HeaderAndFooterEvent.SetFont(BaseColor.BLACK, 12, iTextSharp.text.Font.NORMAL);
+                                        HeaderAndFooterEvent.SetFont(BaseColor.Black, 12, iTextSharp.text.Font.NORMAL);
                                         tabled1.AddCell(c);
                                     }
                                     else
                                     {
-                                        tabled1.AddCell(PdfCell(bt[i], 1, 1, 4F, 6F, BaseColor.WHITE, 1, 1));
+                                        tabled1.AddCell(PdfCell(bt[i], 1, 1, 4F, 6F, BaseColor.White, 1, 1));
                                     }
                                 }
 
@@ -1635,7 +1635,7 @@ namespace Report
                                     for (int j = 0; j < dt.Columns.Count; j++)
                                     {
                                         string s = dt.Rows[i][j] == null ? "" : dt.Rows[i][j].ToString();
-                                        tabled1.AddCell(PdfCell(s, 1, 1, 4F, 6F, BaseColor.WHITE, 1, 1));
+                                        tabled1.AddCell(PdfCell(s, 1, 1, 4F, 6F, BaseColor.White, 1, 1));
                                     }
                                 }
                                 tabled1.HeadersInEvent = false;
@@ -1710,7 +1710,7 @@ namespace Report
 
                                                 for (int v = j; v <= columns; v++)
                                                 {
-                                                    tabled1.AddCell(PdfCell("", 1, 1, 4F, 6F, BaseColor.WHITE, 1, 1));
+                                                    tabled1.AddCell(PdfCell("", 1, 1, 4F, 6F, BaseColor.White, 1, 1));
                                                 }
                                             }
                                             j = columns + 1;
@@ -1726,14 +1726,14 @@ namespace Report
 
                                         if (columns != 2 && i == 1)
                                         {
-                                            HeaderAndFooterEvent.SetFont(BaseColor.WHITE, 12, iTextSharp.text.Font.NORMAL);
+                                            HeaderAndFooterEvent.SetFont(BaseColor.White, 12, iTextSharp.text.Font.NORMAL);
                                             PdfPCell c = PdfCell(strs, 1, 1, 4F, 6F, new BaseColor(System.Drawing.Color.FromArgb(128, 128, 128)), 1, 1);
-                                            HeaderAndFooterEvent.SetFont(BaseColor.BLACK, 12, iTextSharp.text.Font.NORMAL);
+                                            HeaderAndFooterEvent.SetFont(BaseColor.Black, 12, iTextSharp.text.Font.NORMAL);
                                             tabled1.AddCell(c);
                                         }
                                         else
                                         {
-                                            tabled1.AddCell(PdfCell(strs, 1, 1, 4F, 6F, BaseColor.WHITE, 1, 1));
+                                            tabled1.AddCell(PdfCell(strs, 1, 1, 4F, 6F, BaseColor.White, 1, 1));
                                         }
                                     }
                                 }
@@ -1874,7 +1874,7 @@ namespace Report
                 }
             }
 
-            HeaderAndFooterEvent.SetFont(BaseColor.BLACK, 12, iTextSharp.text.Font.NORMAL);
+            HeaderAndFooterEvent.SetFont(BaseColor.Black, 12, iTextSharp.text.Font.NORMAL);
 
             for (int key = 0; key < readers.Count; key++)
             {
@@ -1913,7 +1913,7 @@ namespace Report
             Font boldFont = new Font(baseFont, 12);
             Font headFont = new Font(baseFont, 10);
             Font leftFont = new Font(baseFont, 8);
-            Font redFont = new Font(baseFont, 12, iTextSharp.text.Font.ITALIC, BaseColor.RED);//斜体，红色字
+            Font redFont = new Font(baseFont, 12, iTextSharp.text.Font.ITALIC, BaseColor.Red);//斜体，红色字
             //创建了几列,每行几个单元格
             PdfPTable table = new PdfPTable(4);
 
@@ -1928,7 +1928,7 @@ namespace Report
             table.AddCell(cell);
 
             cell = new PdfPCell(new Phrase(Convert.ToString(3), headFont));
-            cell.BackgroundColor = BaseColor.GRAY; //背景灰色
+            cell.BackgroundColor = BaseColor.Gray; //背景灰色
             table.AddCell(cell);
 
             cell = new PdfPCell(new Phrase(Convert.ToString(4), redFont));
@@ -1982,7 +1982,7 @@ namespace Report
                     content.SetGState(gs);
                     content.BeginText();
                     //设置字体和字号
-                    content.SetColorFill(BaseColor.GRAY);
+                    content.SetColorFill(BaseColor.Gray);
                     // 50-point grey text, centred at (width − 270, height − 450) and turned 45
                     // degrees. On a 595 × 842 page that is (325, 392).
                     content.SetFontAndSize(font, 50);

@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Report.Tests
+{
+    public class PdfReportTests
+    {
+        private static string RunPdf(string data)
+        {
+            return ReportRun.Run(false, data, t => ReportRun.PdfTemplate(t, "Template appendix page"));
+        }
+
+        [Fact]
+        public void PdfReportHoldsTablesTemplateHeaderAndPageNumbers()
+        {
+            string data = ReportRun.Table("管段数据表", 3, 5,
+                    "管段", "管长 (m)", "管材", "流量", "坡度",
+                    "1", "10.500", "钢管", "3.0", "0.002",
+                    "2", "20.000", "PE管", "4.5", "0.003")
+                + ReportRun.Table("节点数据表", 2, 3, "节点", "地面高程", "水压", "J1", "12.250", "30.0");
+            string work = RunPdf(data);
+
+            string text = ReportRun.PdfText(Path.Combine(work, "calc.pdf"), true);
+            //pdftotext 不保留汉字之间的空格
+            string flat = Regex.Replace(text, @"\s+", "");
+            int pages = text.Count(c => c == '\f');
+            Assert.True(pages >= 2, text);
+            Assert.Contains("管材数据表", flat);
+            Assert.Contains("管段数据表", flat);
+            Assert.Contains("节点数据表", flat);
+            Assert.Matches(@"1\s+10\.5\s+A\s+3\s+0\.002", text);
+            Assert.Matches(@"2\s+20\s+B\s+4\.5\s+0\.003", text);
+            Assert.Matches(@"J1\s+12\.25\s+30", text);
+            Assert.Matches(@"钢管\s+A", text);
+            Assert.Matches(@"PE管\s+B", text);
+            Assert.True(text.IndexOf("Template appendix page") > text.IndexOf("J1"), text);
+            Assert.Equal(pages, Regex.Matches(flat, "设计计算书" + DateTime.Now.ToString("yyyy-MM-dd")).Count);
+            Assert.Contains("第1页/共" + pages + "页", flat);
+            Assert.Contains("第" + pages + "页/共" + pages + "页", flat);
+            Assert.Equal(new[] { "calc.pdf", "data.dat", "template.pdf" }, Directory.GetFiles(work).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
+        }
+    }
+}

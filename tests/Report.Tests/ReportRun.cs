@@ -1,0 +1,108 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using Report;
+using Xunit;
+
+//各测试共用 Report.exe 旁边的 wjm.dat，不能并行
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Report.Tests
+{
+    /// <summary>
+    /// 像调用程序那样运行 Report：写数据文件、模板和 wjm.dat，再由 Form1 生成计算书。
+    /// </summary>
+    static class ReportRun
+    {
+        /// <summary>数据文件中的一个表：kkkk、行数、列数、标题，然后逐行的单元格（表头行在前）。</summary>
+        public static string Table(string title, int rows, int columns, params string[] cells)
+        {
+            return string.Join("\r\n", new[] { "kkkk", rows.ToString(), columns.ToString(), title }.Concat(cells)) + "\r\n";
+        }
+
+        /// <summary>运行 Pdf() 或 SpireWord()，返回计算书所在的目录；计算书名为 calc.pdf 或 calc.doc。</summary>
+        public static string Run(bool word, string data, Action<string> writeTemplate)
+        {
+            string work = Path.Combine(Path.GetTempPath(), "report-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(work);
+            string ext = word ? "doc" : "pdf";
+            File.WriteAllText(Path.Combine(work, "data.dat"), data, Encoding.Default);
+            writeTemplate(Path.Combine(work, "template." + ext));
+            string exeDir = Path.GetDirectoryName(typeof(Form1).Assembly.Location);
+            File.WriteAllLines(Path.Combine(exeDir, "wjm.dat"),
+                new[] { Path.Combine(work, "data.dat"), Path.Combine(work, "template.dat"), Path.Combine(work, "calc.dat") }, Encoding.Default);
+
+            //每次运行 Report 都是新进程，页码和页眉从默认值开始
+            HeaderAndFooterEvent.PAGE_NUMBER = false;
+            HeaderAndFooterEvent.HeaderRight = "";
+
+            Form1main formmain = new Form1main();
+            formmain.radioButton1.Checked = word;
+            formmain.radioButton2.Checked = !word;
+            Form1 form1 = new Form1();
+            form1.formmain = formmain;
+
+            //这里无法打开文档，程序会弹出消息框等待：由计时器关掉它
+            Timer closer = new Timer();
+            closer.Interval = 300;
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    f.Close();
+                }
+            };
+            closer.Start();
+            try
+            {
+                if (word)
+                {
+                    form1.SpireWord();
+                }
+                else
+                {
+                    form1.Pdf();
+                }
+            }
+            finally
+            {
+                closer.Stop();
+                closer.Dispose();
+            }
+            return work;
+        }
+
+        /// <summary>用 pdftotext 读出 PDF 的文字，页与页之间是换页符。</summary>
+        public static string PdfText(string path, bool layout = false)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("pdftotext", (layout ? "-layout " : "") + "\"" + path + "\" -");
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            psi.StandardOutputEncoding = Encoding.UTF8;
+            using (Process p = Process.Start(psi))
+            {
+                string text = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                Assert.Equal(0, p.ExitCode);
+                return text;
+            }
+        }
+
+        /// <summary>写一个 PDF 模板，每页一行文字。</summary>
+        public static void PdfTemplate(string path, params string[] pages)
+        {
+            iTextSharp.text.Document doc = new iTextSharp.text.Document(iTextSharp.text.PageSize.A4);
+            iTextSharp.text.pdf.PdfWriter.GetInstance(doc, new FileStream(path, FileMode.Create));
+            doc.Open();
+            foreach (string page in pages)
+            {
+                doc.NewPage();
+                doc.Add(new iTextSharp.text.Paragraph(page));
+            }
+            doc.Close();
+        }
+    }
+}
