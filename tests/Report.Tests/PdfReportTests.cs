@@ -42,5 +42,40 @@ namespace Report.Tests
             Assert.Contains("第" + pages + "页/共" + pages + "页", flat);
             Assert.Equal(new[] { "calc.pdf", "data.dat", "template.pdf" }, Directory.GetFiles(work).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
         }
+    
+        [Fact]
+        public void SingleMaterialIsStatedOnceAndItsColumnDropped()
+        {
+            string data = ReportRun.Table("管段数据表", 3, 4,
+                "管段", "两端高程差 (m)", "管材", "管长",
+                "1", "0.500", "铸铁管", "12.0",
+                "2", "1.500", "铸铁管", "8.0");
+            string work = RunPdf(data);
+
+            string text = ReportRun.PdfText(Path.Combine(work, "calc.pdf"), true);
+            string flat = Regex.Replace(text, @"\s+", "");
+            Assert.Contains("管材名称铸铁管作用范围全部管材", flat);
+            Assert.Single(Regex.Matches(flat, "铸铁管"));
+            Assert.DoesNotContain("管材代码", flat);
+            //两端高程差 (m) 显示为 高差 (m)
+            Assert.Contains("管段高差(m)管长", flat);
+            Assert.DoesNotContain("两端高程差", flat);
+            Assert.Matches(@"1\s+0\.5\s+12", text);
+            Assert.Matches(@"2\s+1\.5\s+8", text);
+        }
+
+        [Fact]
+        public void TableCutShortByTheNextMarkerKeepsItsPartRowAndTheNextTable()
+        {
+            string data = ReportRun.Table("节点数据表", 3, 3, "节点", "地面高程", "水压", "J1", "12.250", "30.0", "J2")
+                + ReportRun.Table("管网汇总", 2, 2, "项目", "数值", "总长", "125.50");
+            string work = RunPdf(data);
+
+            string text = ReportRun.PdfText(Path.Combine(work, "calc.pdf"), true);
+            Assert.Matches(@"J1\s+12\.25\s+30", text);
+            Assert.Matches(@"\n\s*J2\s*\n", text);
+            Assert.Contains("管网汇总", text);
+            Assert.Matches(@"总长\s+125\.5", text);
+        }
     }
 }
