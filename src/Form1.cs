@@ -589,7 +589,7 @@ namespace Report
                                 else
                                 {
                                     //管材代码
-                                    string[] gcdms = { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "S", "Y", "Z" };
+                                    string[] gcdms = { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "X", "Y", "Z" };
                                     // Each distinct material maps to a letter by position: the
                                     // first to gcdms[0], the second to gcdms[1]. Codes are rebuilt
                                     // for every pipe segment table, while the code table is
@@ -1493,7 +1493,7 @@ namespace Report
                                 else
                                 {
                                     //管材代码
-                                    string[] gcdms = { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "S", "Y", "Z" };
+                                    string[] gcdms = { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "X", "Y", "Z" };
                                     Dictionary<string, string> gcdm = new Dictionary<string, string>();
                                     for (int i = 0; i < tablebt.Count; i++)
                                     {

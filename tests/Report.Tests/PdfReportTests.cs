@@ -77,5 +77,22 @@ namespace Report.Tests
             Assert.Contains("管网汇总", text);
             Assert.Matches(@"总长\s+125\.5", text);
         }
+
+        [Fact]
+        public void TwentyFourMaterialsGetTwentyFourCodesTheLastX()
+        {
+            var cells = new System.Collections.Generic.List<string> { "管段", "管材", "管长" };
+            for (int i = 1; i <= 24; i++)
+            {
+                cells.AddRange(new[] { i.ToString(), "M" + i.ToString("00"), "1.0" });
+            }
+            string work = RunPdf(ReportRun.Table("管段数据表", 25, 3, cells.ToArray()));
+
+            string text = ReportRun.PdfText(Path.Combine(work, "calc.pdf"), true);
+            var codes = Regex.Matches(text, @"(M\d\d)\s+([A-Z])\b").Cast<Match>().ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value);
+            Assert.Equal(24, codes.Count);
+            Assert.Equal("X", codes["M24"]);
+            Assert.Equal(24, codes.Values.Distinct().Count());
+        }
     }
 }
