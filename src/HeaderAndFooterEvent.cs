@@ -1,4 +1,3 @@
-using System;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 

@@ -118,13 +118,6 @@ namespace Spire.Doc
 
     public class Section
     {
-        private readonly Document document;
-
-        internal Section(Document document)
-        {
-            this.document = document;
-        }
-
         public Body Body { get; } = new Body();
 
         public HeadersFooters HeadersFooters { get; } = new HeadersFooters();
@@ -136,7 +129,7 @@ namespace Spire.Doc
 
         public Table AddTable(bool showBorder)
         {
-            Table table = new Table(document, showBorder);
+            Table table = new Table(showBorder);
             Body.Xml.Add(table.Xml);
             return table;
         }
@@ -173,7 +166,7 @@ namespace Spire.Doc
 
         public Section AddSection()
         {
-            Section section = new Section(this);
+            Section section = new Section();
             Sections.Add(section);
             return section;
         }

@@ -13,11 +13,11 @@ namespace Spire.Doc
 
         public List<TableRow> Rows { get; } = new List<TableRow>();
 
-        public Table(Document doc) : this(doc, false)
+        public Table(Document doc) : this(false)
         {
         }
 
-        internal Table(Document doc, bool showBorder) : base(new XElement(W + "tbl"))
+        internal Table(bool showBorder) : base(new XElement(W + "tbl"))
         {
             XElement tblPr = new XElement(W + "tblPr", new XElement(W + "tblW", new XAttribute(W + "w", 0), new XAttribute(W + "type", "auto")));
             if (showBorder)

@@ -23,6 +23,13 @@ namespace Report.Tests
             return string.Join("\r\n", new[] { "kkkk", rows.ToString(), columns.ToString(), title }.Concat(cells)) + "\r\n";
         }
 
+        /// <summary>两种材料的管段数据表和一个节点数据表。</summary>
+        public static readonly string PipeAndNodeTables = Table("管段数据表", 3, 5,
+                "管段", "管长 (m)", "管材", "流量", "坡度",
+                "1", "10.500", "钢管", "3.0", "0.002",
+                "2", "20.000", "PE管", "4.5", "0.003")
+            + Table("节点数据表", 2, 3, "节点", "地面高程", "水压", "J1", "12.250", "30.0");
+
         /// <summary>运行 Pdf() 或 SpireWord()，返回计算书所在的目录；计算书名为 calc.pdf 或 calc.doc。</summary>
         public static string Run(bool word, string data, Action<string> writeTemplate)
         {

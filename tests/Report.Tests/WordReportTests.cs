@@ -50,12 +50,7 @@ namespace Report.Tests
         [Fact]
         public void WordReportHoldsTablesTemplateHeaderAndPageFields()
         {
-            string data = ReportRun.Table("管段数据表", 3, 5,
-                    "管段", "管长 (m)", "管材", "流量", "坡度",
-                    "1", "10.500", "钢管", "3.0", "0.002",
-                    "2", "20.000", "PE管", "4.5", "0.003")
-                + ReportRun.Table("节点数据表", 2, 3, "节点", "地面高程", "水压", "J1", "12.250", "30.0");
-            string work = ReportRun.Run(true, data, WordTemplate);
+            string work = ReportRun.Run(true, ReportRun.PipeAndNodeTables, WordTemplate);
 
             using (ZipArchive zip = ZipFile.OpenRead(Path.Combine(work, "calc.doc")))
             {
