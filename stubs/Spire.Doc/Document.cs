@@ -71,7 +71,7 @@ namespace Spire.Doc
 
         public void Add(DocumentObject entity)
         {
-            owner.Add(new XElement(entity.Xml));
+            owner.Add(entity.Xml);
         }
 
         public IEnumerator<DocumentObject> GetEnumerator()
