@@ -524,7 +524,7 @@ namespace Report
                                     //添加表头数据
                                     for (int i = 0; i < bt.Count; i++)
                                     {
-                                        if (bt[i].Equals("管材"))
+                                        if (bt[i].Trim().Equals("管材"))
                                         {
 
                                         }
@@ -709,7 +709,7 @@ namespace Report
                                         tabled1.Rows[0].Height = 13;
                                         paragraphd = tabled1.Rows[0].Cells[i].AddParagraph();
                                         string btm = bt[i];
-                                        if (bt[i].Equals("管材"))
+                                        if (bt[i].Trim().Equals("管材"))
                                         {
                                             btm = "管材代码";
                                         }
@@ -1016,7 +1016,7 @@ namespace Report
 
                 //////保存当前文档
                 
-                progressBar1.Value = 100;
+                progressBar1.Value = 95;
                 label1.Text = "95%";
                 label1.Refresh();
                 progressBar1.Refresh();
@@ -1440,7 +1440,7 @@ namespace Report
                                     //添加表头数据
                                     for (int i = 0; i < bt.Count; i++)
                                     {
-                                        if (bt[i].Equals("管材"))
+                                        if (bt[i].Trim().Equals("管材"))
                                         {
 
                                         }
@@ -1561,7 +1561,7 @@ namespace Report
                                     for (int i = 0; i < bt.Count; i++)
                                     {
                                         string btm = bt[i];
-                                        if (bt[i].Equals("管材"))
+                                        if (bt[i].Trim().Equals("管材"))
                                         {
                                             btm = "管材代码";
                                         }
@@ -1952,7 +1952,8 @@ namespace Report
         {
             PdfReader pdfReader = null;
             PdfStamper pdfStamper = null;
-            string tempFile = Path.GetDirectoryName(filePath) + Path.GetFileNameWithoutExtension(filePath) + "_temp.pdf";
+            string tempFile = Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileNameWithoutExtension(filePath) + "_temp.pdf");
+            Boolean stamped = false;
 
             try
             {
@@ -1992,6 +1993,7 @@ namespace Report
                     content.ShowTextAligned(Element.ALIGN_CENTER, text, width - 270, height - 450, 45);
                     content.EndText();
                 }
+                stamped = true;
             }
             catch (Exception ex)
             {
@@ -2000,13 +2002,14 @@ namespace Report
             finally
             {
                 // The stamper is closed before the reader so the temporary file is complete before
-                // it is copied over the original.
+                // it is copied over the original. The original is kept if stamping failed.
                 if (pdfStamper != null)
                     pdfStamper.Close();
 
                 if (pdfReader != null)
                     pdfReader.Close();
-                System.IO.File.Copy(tempFile, filePath, true); //覆盖原文件
+                if (stamped)
+                    System.IO.File.Copy(tempFile, filePath, true); //覆盖原文件
                 System.IO.File.Delete(tempFile); //删除临时文件
             }
 

@@ -89,5 +89,17 @@ namespace Report.Tests
             Assert.Equal("X", codes["M24"]);
             Assert.Equal(24, codes.Values.Distinct().Count());
         }
+
+        [Fact]
+        public void MaterialHeaderWithSpacesIsStillTheMaterialColumn()
+        {
+            string work = RunPdf(ReportRun.SpacedMaterialHeaderTables);
+
+            string text = ReportRun.PdfText(Path.Combine(work, "calc.pdf"), true);
+            string flat = Regex.Replace(text, @"\s+", "");
+            Assert.Contains("管段高差(m)管长1", flat);
+            Assert.Matches(@"\n\s*2\s+1\.5\s+8\s*\n", text);
+            Assert.Contains("管段管材代码管长流量3A51", flat);
+        }
     }
 }

@@ -30,6 +30,13 @@ namespace Report.Tests
                 "2", "20.000", "PE管", "4.5", "0.003")
             + Table("节点数据表", 2, 3, "节点", "地面高程", "水压", "J1", "12.250", "30.0");
 
+        /// <summary>表头 管材 前后带空格的两个管段数据表：先是一种材料，再是两种材料。</summary>
+        public static readonly string SpacedMaterialHeaderTables = Table("管段数据表", 3, 4,
+                "管段", "两端高程差 (m)", " 管材 ", "管长",
+                "1", "0.500", "铸铁管", "12.0",
+                "2", "1.500", "铸铁管", "8.0")
+            + Table("管段数据表", 3, 4, "管段", " 管材 ", "管长", "流量", "3", "钢管", "5.0", "1.0", "4", "PE管", "6.0", "2.0");
+
         /// <summary>运行 Pdf() 或 SpireWord()，返回计算书所在的目录；计算书名为 calc.pdf 或 calc.doc。</summary>
         public static string Run(bool word, string data, Action<string> writeTemplate)
         {

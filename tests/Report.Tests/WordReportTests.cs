@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -47,6 +48,13 @@ namespace Report.Tests
             return string.Concat(e.Descendants(W + "t").Select(t => t.Value));
         }
 
+        //每个表的各行，行内单元格以 | 分隔
+        private static List<string[]> Tables(XElement body)
+        {
+            return body.Elements(W + "tbl")
+                .Select(t => t.Elements(W + "tr").Select(r => string.Join("|", r.Elements(W + "tc").Select(Text))).ToArray()).ToList();
+        }
+
         [Fact]
         public void WordReportHoldsTablesTemplateHeaderAndPageFields()
         {
@@ -62,8 +70,7 @@ namespace Report.Tests
                 Assert.Equal(new[] { false, true, true, false }, paragraphs.Select(p => p.Descendants(W + "br").Any(b => (string)b.Attribute(W + "type") == "page")));
                 Assert.Same(paragraphs.Last(), blocks.Last());
 
-                var tables = blocks.Where(e => e.Name == W + "tbl")
-                    .Select(t => t.Elements(W + "tr").Select(r => string.Join("|", r.Elements(W + "tc").Select(Text))).ToArray()).ToList();
+                var tables = Tables(body);
                 Assert.Equal(new[] { "管材名称|管材代码", "钢管|A", "PE管|B" }, tables[0]);
                 Assert.Equal(new[] { "管段|管长 (m)|管材代码|流量|坡度", "1|10.5|A|3|0.002", "2|20|B|4.5|0.003" }, tables[1]);
                 Assert.Equal(new[] { "节点|地面高程|水压", "J1|12.25|30" }, tables[2]);
@@ -73,6 +80,20 @@ namespace Report.Tests
                 Assert.Equal(new[] { " PAGE ", " NUMPAGES " }, footer.Descendants(W + "fldSimple").Select(f => (string)f.Attribute(W + "instr")));
             }
             Assert.Equal(new[] { "calc.doc", "data.dat", "template.doc" }, Directory.GetFiles(work).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
+        }
+
+        [Fact]
+        public void MaterialHeaderWithSpacesIsStillTheMaterialColumn()
+        {
+            string work = ReportRun.Run(true, ReportRun.SpacedMaterialHeaderTables, WordTemplate);
+
+            using (ZipArchive zip = ZipFile.OpenRead(Path.Combine(work, "calc.doc")))
+            {
+                var tables = Tables(Part(zip, "word/document.xml").Element(W + "body"));
+                Assert.Equal(new[] { "管材名称|铸铁管", "作用范围|全部管材" }, tables[0]);
+                Assert.Equal(new[] { "管段|高差 (m)|管长", "1|0.5|12", "2|1.5|8" }, tables[1]);
+                Assert.Equal(new[] { "管段|管材代码|管长|流量", "3|A|5|1", "4|B|6|2" }, tables[2]);
+            }
         }
     }
 }
