@@ -180,10 +180,10 @@ namespace Report
                 label1.Text = "0%";
                 MessageBox.Show(ex.Message);
                 System.Environment.Exit(0);
-                Process[] Exce1Process1 = Process.GetProcessesByName("WINWORD");
-                foreach (Process excel1 in Exce1Process1)
+                Process[] wordProcesses = Process.GetProcessesByName("WINWORD");
+                foreach (Process wordProcess in wordProcesses)
                 {
-                    excel1.Kill();
+                    wordProcess.Kill();
                 }
                 return;
             }
@@ -328,7 +328,7 @@ namespace Report
 
                             for (int i = 1; i <= rows; i++)
                             {
-                                DataRow listd = dt.NewRow();
+                                DataRow row = dt.NewRow();
 
                                 for (int j = 1; j <= columns; j++)
                                 {
@@ -364,7 +364,7 @@ namespace Report
                                         }
                                         else
                                         {
-                                            listd[j - 1] = strd;
+                                            row[j - 1] = strd;
                                         }
                                     }
 
@@ -373,7 +373,7 @@ namespace Report
                                 // left empty by an early marker.
                                 if (i != 1)
                                 {
-                                    dt.Rows.Add(listd);
+                                    dt.Rows.Add(row);
                                 }
                             }
 
@@ -394,25 +394,25 @@ namespace Report
                             Boolean ss = bt.Exists(t => t.Trim().Equals("管材"));
                             if (ss)
                             {
-                                int congg = bt.FindIndex(t => t.Trim().Equals("管材"));
+                                int materialColumn = bt.FindIndex(t => t.Trim().Equals("管材"));
 
-                                List<string> tablebt = new List<string>();
+                                List<string> materials = new List<string>();
                                 foreach (DataRow dr in dt.Rows)
                                 {
                                     // Unset cells hold DBNull, whose ToString is empty, so they
                                     // are skipped here along with blank ones.
-                                    string tablecz = dr[congg] == null ? "" : dr[congg].ToString();
-                                    if (!string.IsNullOrEmpty(tablecz))
+                                    string material = dr[materialColumn] == null ? "" : dr[materialColumn].ToString();
+                                    if (!string.IsNullOrEmpty(material))
                                     {
-                                        tablebt.Add(tablecz);
+                                        materials.Add(material);
                                     }
                                 }
                                 // Distinct keeps the order of first appearance, and that order
                                 // fixes the code letters below: the first material seen gets A.
-                                tablebt = tablebt.Distinct().ToList();
+                                materials = materials.Distinct().ToList();
                                 // With a single material, a small table states it once and the
                                 // material column is dropped from the segment table.
-                                if (tablebt.Count == 1)
+                                if (materials.Count == 1)
                                 {
                                     // The material table is written only for the first pipe
                                     // segment table that has a material column. Later ones get
@@ -466,7 +466,7 @@ namespace Report
                                                 }
                                                 if (i == 0 && j == 1)
                                                 {
-                                                    s2 = tablebt[0];
+                                                    s2 = materials[0];
                                                 }
                                                 if (i == 1 && j == 0)
                                                 {
@@ -569,7 +569,7 @@ namespace Report
                                         tabled1.Rows[i+1].Height = 13;
                                         for (int j = 0; j < dt.Columns.Count; j++)
                                         {
-                                            if (j!= congg)
+                                            if (j!= materialColumn)
                                             {
                                                 string s = dt.Rows[i][j] == null ? "" : dt.Rows[i][j].ToString();
 
@@ -596,9 +596,9 @@ namespace Report
                                     // written only once. More materials than letters makes
                                     // gcdms[i] throw, which ends the run through the outer catch.
                                     Dictionary<string, string> gcdm = new Dictionary<string, string>();
-                                    for (int i = 0; i < tablebt.Count; i++)
+                                    for (int i = 0; i < materials.Count; i++)
                                     {
-                                        gcdm.Add(tablebt[i], gcdms[i]);
+                                        gcdm.Add(materials[i], gcdms[i]);
                                     }
                                     if (pipeTableDone == 0)
                                     {
@@ -623,7 +623,7 @@ namespace Report
                                         tabled1 = new Spire.Doc.Table(doc);
                                         tabled1 = sectiond.AddTable(true);
                                         // One header row plus one row per material.
-                                        tabled1.ResetCells(1 + tablebt.Count, 2);
+                                        tabled1.ResetCells(1 + materials.Count, 2);
 
                                         tabled1.Rows[0].Height = 13;
                                         for (int j = 0; j < 2; j++)
@@ -738,7 +738,7 @@ namespace Report
                                                 tabled1.Rows[i + 1].Cells[j].Width = wd[j];
                                             }
                                             string s = dt.Rows[i][j] == null ? "" : dt.Rows[i][j].ToString();
-                                            if (j == congg && !string.IsNullOrEmpty(s))
+                                            if (j == materialColumn && !string.IsNullOrEmpty(s))
                                             {
                                                 // Every non-empty material value is a key, because
                                                 // the keys came from this same column.
@@ -962,15 +962,15 @@ namespace Report
                 // Template content is appended to the last section of the body, so it takes that
                 // section's page settings. Only body objects are copied, not the template's own
                 // headers or footers.
-                Spire.Doc.Section sectiondd = doc1.LastSection;
+                Spire.Doc.Section lastSection = doc1.LastSection;
                 // 遍历并复制所有节对象
 
-                foreach (Spire.Doc.Section sections in doc2.Sections)
+                foreach (Spire.Doc.Section section in doc2.Sections)
                 {
-                    foreach (DocumentObject childObject in sections.Body.ChildObjects)
+                    foreach (DocumentObject childObject in section.Body.ChildObjects)
                     {
                         // A clone is added, so doc2 itself is left unchanged.
-                        sectiondd.Body.ChildObjects.Add(childObject.Clone());
+                        lastSection.Body.ChildObjects.Add(childObject.Clone());
 
                     }
                 }
@@ -1146,10 +1146,10 @@ namespace Report
                 label1.Text = "0%";
                 MessageBox.Show(ex.Message);
                 System.Environment.Exit(0);
-                Process[] Exce1Process1 = Process.GetProcessesByName("WINWORD");
-                foreach (Process excel1 in Exce1Process1)
+                Process[] wordProcesses = Process.GetProcessesByName("WINWORD");
+                foreach (Process wordProcess in wordProcesses)
                 {
-                    excel1.Kill();
+                    wordProcess.Kill();
                 }
                 return;
             }
@@ -1293,7 +1293,7 @@ namespace Report
 
                             for (int i = 1; i <= rows; i++)
                             {
-                                DataRow listd = dt.NewRow();
+                                DataRow row = dt.NewRow();
                                 for (int j = 1; j <= columns; j++)
                                 {
                                     if (srh.Peek() > 0)
@@ -1320,14 +1320,14 @@ namespace Report
                                         }
                                         else
                                         {
-                                            listd[j - 1] = strd;
+                                            row[j - 1] = strd;
                                         }
                                     }
 
                                 }
                                 if (i != 1)
                                 {
-                                    dt.Rows.Add(listd);
+                                    dt.Rows.Add(row);
                                 }
                             }
                             for (int i = 0; i < bt.Count; i++)
@@ -1344,19 +1344,19 @@ namespace Report
 
                             if (ss)
                             {
-                                int congg = bt.FindIndex(t => t.Trim().Equals("管材"));
+                                int materialColumn = bt.FindIndex(t => t.Trim().Equals("管材"));
 
-                                List<string> tablebt = new List<string>();
+                                List<string> materials = new List<string>();
                                 foreach (DataRow dr in dt.Rows)
                                 {
-                                    string tablecz = dr[congg] == null ? "" : dr[congg].ToString();
-                                    if (!string.IsNullOrEmpty(tablecz))
+                                    string material = dr[materialColumn] == null ? "" : dr[materialColumn].ToString();
+                                    if (!string.IsNullOrEmpty(material))
                                     {
-                                        tablebt.Add(tablecz);
+                                        materials.Add(material);
                                     }
                                 }
-                                tablebt = tablebt.Distinct().ToList();
-                                if (tablebt.Count == 1)
+                                materials = materials.Distinct().ToList();
+                                if (materials.Count == 1)
                                 {
                                     if (pipeTableDone == 0)
                                     {
@@ -1387,7 +1387,7 @@ namespace Report
                                                 }
                                                 if (i == 0 && j == 1)
                                                 {
-                                                    s2 = tablebt[0];
+                                                    s2 = materials[0];
                                                 }
                                                 if (i == 1 && j == 0)
                                                 {
@@ -1470,7 +1470,7 @@ namespace Report
 
                                         for (int j = 0; j < dt.Columns.Count; j++)
                                         {
-                                            if (j != congg)
+                                            if (j != materialColumn)
                                             {
                                                 string s = dt.Rows[i][j] == null ? "" : dt.Rows[i][j].ToString();
 
@@ -1495,9 +1495,9 @@ namespace Report
                                     //管材代码
                                     string[] gcdms = { "A", "B", "C", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "X", "Y", "Z" };
                                     Dictionary<string, string> gcdm = new Dictionary<string, string>();
-                                    for (int i = 0; i < tablebt.Count; i++)
+                                    for (int i = 0; i < materials.Count; i++)
                                     {
-                                        gcdm.Add(tablebt[i], gcdms[i]);
+                                        gcdm.Add(materials[i], gcdms[i]);
                                     }
                                     if (pipeTableDone == 0)
                                     {
@@ -1577,7 +1577,7 @@ namespace Report
                                         for (int j = 0; j < dt.Columns.Count; j++)
                                         {
                                             string s = dt.Rows[i][j] == null ? "" : dt.Rows[i][j].ToString();
-                                            if (j == congg && !string.IsNullOrEmpty(s))
+                                            if (j == materialColumn && !string.IsNullOrEmpty(s))
                                             {
                                                 s = gcdm[s];
                                             }
@@ -1858,32 +1858,32 @@ namespace Report
 
 
             //导入的页面集合
-            List<PdfImportedPage> readers = new List<PdfImportedPage>();
+            List<PdfImportedPage> pages = new List<PdfImportedPage>();
             //合并文件
             for (int i = 0; i < fileList.Length; i++)
             {
                 PdfReader reader = new PdfReader(fileList[i]);
-                int pagessd = reader.NumberOfPages;
+                int pageCount = reader.NumberOfPages;
                 // PdfReader numbers pages from 1.
-                for (int key = 1; key <= pagessd; key++)
+                for (int page = 1; page <= pageCount; page++)
                 {
-                    PdfImportedPage pageImport = writer.GetImportedPage(reader, key);
+                    PdfImportedPage pageImport = writer.GetImportedPage(reader, page);
                     // All pages of both files are gathered first. For example, 7 body pages and 3
                     // template pages give 10 output pages in that order.
-                    readers.Add(pageImport);
+                    pages.Add(pageImport);
                 }
             }
 
             HeaderAndFooterEvent.SetFont(BaseColor.Black, 12, iTextSharp.text.Font.NORMAL);
 
-            for (int key = 0; key < readers.Count; key++)
+            for (int i = 0; i < pages.Count; i++)
             {
                 // For each output page: start it, run the page-end and page-start calls of
                 // HeaderAndFooterEvent, then draw the imported page.
                 document.NewPage();
                 HeaderAndFooterEvent.OnEndPage1(writer, document);
                 HeaderAndFooterEvent.OnStartPage1(writer, document);
-                PdfImportedPage pageImport = readers[key];
+                PdfImportedPage pageImport = pages[i];
                 cb.AddTemplate(pageImport, 0, 0);
             }
             // Called before document.Close, while the writer is still open.
