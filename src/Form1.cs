@@ -22,7 +22,7 @@ namespace Report
             InitializeComponent();
         }
         //判断选择是PDF还是Word
-        public Int32 intSa;
+        public Int32 outputFormat;
 
         /// <summary>
         /// Returns the folder of the executing assembly without a trailing backslash, e.g.
@@ -37,19 +37,19 @@ namespace Report
         }
         public Form1main formmain = new Form1main();
         /// <summary>
-        /// The output format comes from radioButton1 of formmain: checked gives Word (intSa 0),
+        /// The output format comes from radioButton1 of formmain: checked gives Word (0),
         /// anything else gives PDF (1).
         /// </summary>
         private void Form1_Load(object sender, EventArgs e)
         {
             if (formmain.radioButton1.Checked == true)
             {
-                intSa = 0;
+                outputFormat = 0;
 
             }
             else
             {
-                intSa = 1;
+                outputFormat = 1;
             }
 
             // Generation runs from the first tick rather than from Load, so the form is already
@@ -63,7 +63,7 @@ namespace Report
 
             try
             {
-                if (intSa == 0)
+                if (outputFormat == 0)
                 {
                     SpireWord();
                 }
@@ -111,7 +111,7 @@ namespace Report
             ////函数开始时进度显示
             //进度演示
             //初始化
-            int pandy = 0;
+            int progress = 0;
 
             progressBar1.Minimum = 0;
 
@@ -254,8 +254,8 @@ namespace Report
                 // equal.
                 StreamReader srh = new StreamReader(jsname, Encoding.Default);
                 string line = "";
-                string pandb = "10%";
-                pandy = 15;
+                string progressText = "10%";
+                progress = 15;
                 Spire.Doc.Table tabled1 = null;
                 // Peek returns -1 at the end of the stream, which ends the loop.
                 while (srh.Peek() > 0)
@@ -270,14 +270,14 @@ namespace Report
                         line = srh.ReadLine();
                     }
                     //下面是为了进度条的值每秒都变化的
-                    if (pandy != 95)
+                    if (progress != 95)
                     {
-                        // pandy starts at 15 and rises by one per outer pass until it reaches 95,
+                        // progress starts at 15 and rises by one per outer pass until it reaches 95,
                         // so the bar moves per line read at this level, not by real progress. The
                         // label shows the value before the increment: the first pass shows 15%
                         // while the bar is set to 16.
-                        pandb = pandy.ToString() + "%";
-                        pandy = pandy + 1;
+                        progressText = progress.ToString() + "%";
+                        progress = progress + 1;
                     }
                     // Each table in the data file is the marker line, the row count, the column
                     // count, the title, then rows × columns cell lines, row by row with the header
@@ -934,15 +934,15 @@ namespace Report
                         #endregion
                         #endregion
                         // Bar and label are updated once per table, after its cells are written.
-                        progressBar1.Value = pandy;
-                        label1.Text = pandb;
+                        progressBar1.Value = progress;
+                        label1.Text = progressText;
                         label1.Refresh();
                         progressBar1.Refresh();
                     }
                 }
                 // The bar holds at 95 while the file is saved and merged.
                 progressBar1.Value = 95;
-                label1.Text = pandb;
+                label1.Text = progressText;
                 label1.Refresh();
                 progressBar1.Refresh();
 
@@ -1222,8 +1222,8 @@ namespace Report
 
                 StreamReader srh = new StreamReader(jsname, Encoding.Default);
                 string line = "";
-                string pandb = "10%";
-                int pandy = 15;
+                string progressText = "10%";
+                int progress = 15;
                 
 
                 // Header cells below switch the shared font to white and back. This sets the black
@@ -1242,10 +1242,10 @@ namespace Report
                         line = srh.ReadLine();
                     }
                     //下面是为了进度条的值每秒都变化的
-                    if (pandy != 95)
+                    if (progress != 95)
                     {
-                        pandb = pandy.ToString() + "%";
-                        pandy = pandy + 1;
+                        progressText = progress.ToString() + "%";
+                        progress = progress + 1;
                     }
                     if (line == "kkkk")
                     {
@@ -1749,8 +1749,8 @@ namespace Report
                         }
                         #endregion
                         #endregion
-                        progressBar1.Value = pandy;
-                        label1.Text = pandb;
+                        progressBar1.Value = progress;
+                        label1.Text = progressText;
                         label1.Refresh();
                         progressBar1.Refresh();
                     }
@@ -1780,7 +1780,7 @@ namespace Report
                 mergePDFFiles(files, outMergeFile);
 
                 progressBar1.Value = 95;
-                label1.Text = pandb;
+                label1.Text = progressText;
                 label1.Refresh();
                 progressBar1.Refresh();
 
@@ -1893,18 +1893,18 @@ namespace Report
         }
 
         //PdfPCell 表格内容参数设置
-        private PdfPCell PdfCell(string text, int verticalalignment, int horizontalaignment, float padding, float paddingbottom, BaseColor color, int rowplan, int colplan)
+        private PdfPCell PdfCell(string text, int verticalalignment, int horizontalalignment, float padding, float paddingbottom, BaseColor color, int rowspan, int colspan)
         {
             // Row span comes before column span in the arguments; every call in this file passes
             // 1, 1.
             PdfPCell r1 = new PdfPCell(HeaderAndFooterEvent.AddParagraph(text));
             r1.VerticalAlignment = verticalalignment; //垂直居中
-            r1.HorizontalAlignment = horizontalaignment; //水平居中
+            r1.HorizontalAlignment = horizontalalignment; //水平居中
             r1.Padding = padding;//设置内边距
             r1.PaddingBottom = paddingbottom; //设置间距
             r1.BackgroundColor = color; //表格颜色
-            r1.Colspan = colplan;
-            r1.Rowspan = rowplan;
+            r1.Colspan = colspan;
+            r1.Rowspan = rowspan;
             return r1;
         }
         private PdfPTable PDFTable2()
