@@ -391,8 +391,7 @@ namespace Report
                             }
                             // With a material column, the layout depends on how many distinct
                             // materials the rows hold. Without one, the table is written as read.
-                            Boolean ss = bt.Exists(t => t.Trim().Equals("管材"));
-                            if (ss)
+                            if (bt.Exists(t => t.Trim().Equals("管材")))
                             {
                                 int materialColumn = bt.FindIndex(t => t.Trim().Equals("管材"));
 
@@ -440,8 +439,6 @@ namespace Report
                                                 (i as Spire.Doc.Fields.TextRange).CharacterFormat.FontName = "等线";
                                             }
                                         }
-                                        tabled1 = null;
-                                        tabled1 = new Spire.Doc.Table(doc);
                                         tabled1 = sectiond.AddTable(true);
                                         // Two rows by two columns: the material's name, then its
                                         // scope covering all pipes.
@@ -504,8 +501,6 @@ namespace Report
                                             (i as Spire.Doc.Fields.TextRange).CharacterFormat.FontName = "等线";
                                         }
                                     }
-                                    tabled1 = null;
-                                    tabled1 = new Spire.Doc.Table(doc);
                                     tabled1 = sectiond.AddTable(true);
                                     // One column fewer than the data, because the material column
                                     // is left out of this table.
@@ -619,8 +614,6 @@ namespace Report
                                                 (i as Spire.Doc.Fields.TextRange).CharacterFormat.FontName = "等线";
                                             }
                                         }
-                                        tabled1 = null;
-                                        tabled1 = new Spire.Doc.Table(doc);
                                         tabled1 = sectiond.AddTable(true);
                                         // One header row plus one row per material.
                                         tabled1.ResetCells(1 + materials.Count, 2);
@@ -688,8 +681,6 @@ namespace Report
                                             (i as Spire.Doc.Fields.TextRange).CharacterFormat.FontName = "等线";
                                         }
                                     }
-                                    tabled1 = null;
-                                    tabled1 = new Spire.Doc.Table(doc);
                                     tabled1 = sectiond.AddTable(true);
                                     // Full width: the material column stays and shows its code
                                     // letter.
@@ -774,8 +765,6 @@ namespace Report
                                         (i as Spire.Doc.Fields.TextRange).CharacterFormat.FontName = "等线";
                                     }
                                 }
-                                tabled1 = null;
-                                tabled1 = new Spire.Doc.Table(doc);
                                 tabled1 = sectiond.AddTable(true);
                                 // No material column, so every column is written, with the header
                                 // row taken from bt.
@@ -848,8 +837,6 @@ namespace Report
                                     (i as Spire.Doc.Fields.TextRange).CharacterFormat.FontName = "等线";
                                 }
                             }
-                            tabled1 = null;
-                            tabled1 = new Spire.Doc.Table(doc);
                             tabled1 = sectiond.AddTable(true);
                             tabled1.ResetCells(rows, columns);
 
@@ -1339,10 +1326,7 @@ namespace Report
                                     bt[i] = "高差 (m)";
                                 }
                             }
-                            Boolean ss = bt.Exists(t => t.Trim().Equals("管材"));
-
-
-                            if (ss)
+                            if (bt.Exists(t => t.Trim().Equals("管材")))
                             {
                                 int materialColumn = bt.FindIndex(t => t.Trim().Equals("管材"));
 
@@ -1775,9 +1759,8 @@ namespace Report
                 //合并生成的pdf文件    
                 string[] files = { path1, pddm };
 
-                string outMergeFile = path2;
                 //调用pdf合并方法    
-                mergePDFFiles(files, outMergeFile);
+                mergePDFFiles(files, path2);
 
                 progressBar1.Value = 95;
                 label1.Text = progressText;
@@ -1961,9 +1944,6 @@ namespace Report
                 pdfStamper = new PdfStamper(pdfReader, new FileStream(tempFile, FileMode.Create));
                 int numberOfPages = pdfReader.NumberOfPages; //原文件页数
 
-                // total is one past the last page, so the loop stamps pages 1 to numberOfPages.
-                int total = numberOfPages + 1; //总页数
-
                 // The size of page 1 positions the text on every page.
                 Rectangle psize = pdfReader.GetPageSize(1);
                 float width = psize.Width;
@@ -1974,7 +1954,7 @@ namespace Report
                 BaseFont font = BaseFont.CreateFont(@"C:/WINDOWS/Fonts/SIMSUN.ttc,0", BaseFont.IDENTITY_H,
                    BaseFont.EMBEDDED);
                 PdfGState gs = new PdfGState();
-                for (Int32 i = 1; i < total; ++i)
+                for (Int32 i = 1; i <= numberOfPages; ++i)
                 {
                     content = pdfStamper.GetOverContent(i);
                     // One graphics state is reused for every page, with the same opacity of 0.3

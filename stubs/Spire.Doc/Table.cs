@@ -13,10 +13,6 @@ namespace Spire.Doc
 
         public List<TableRow> Rows { get; } = new List<TableRow>();
 
-        public Table(Document doc) : this(false)
-        {
-        }
-
         internal Table(bool showBorder) : base(new XElement(W + "tbl"))
         {
             XElement tblPr = new XElement(W + "tblPr", new XElement(W + "tblW", new XAttribute(W + "w", 0), new XAttribute(W + "type", "auto")));
