@@ -539,7 +539,7 @@ namespace Report
                                             if (columns - 1 != 2)
                                             {
 
-                                                tabled1.Rows[0].Cells[lieshd].CellFormat.BackColor = System.Drawing.Color.FromArgb(128, 128, 128);
+                                                tabled1.Rows[0].Cells[lieshd].CellFormat.BackColor = System.Drawing.Color.Gray;
 
                                                 tr.CharacterFormat.TextColor = System.Drawing.Color.White;
                                                 tr.CharacterFormat.Bold = true;
@@ -637,7 +637,7 @@ namespace Report
                                             tabled1.Rows[0].Cells[j].CellFormat.VerticalAlignment = Spire.Doc.Documents.VerticalAlignment.Middle;
                                             paragraphd.Format.HorizontalAlignment = Spire.Doc.Documents.HorizontalAlignment.Center;
                                             tr.CharacterFormat.FontName = "等线";
-                                            tabled1.Rows[0].Cells[j].CellFormat.BackColor = System.Drawing.Color.FromArgb(128, 128, 128);
+                                            tabled1.Rows[0].Cells[j].CellFormat.BackColor = System.Drawing.Color.Gray;
                                             tr.CharacterFormat.TextColor = System.Drawing.Color.White;
                                             tr.CharacterFormat.Bold = true;
                                             tabled1.Rows[0].IsHeader = true;
@@ -711,7 +711,7 @@ namespace Report
                                         tr.CharacterFormat.FontName = "等线";
                                         if (columns != 2)
                                         {
-                                            tabled1.Rows[0].Cells[i].CellFormat.BackColor = System.Drawing.Color.FromArgb(128, 128, 128);
+                                            tabled1.Rows[0].Cells[i].CellFormat.BackColor = System.Drawing.Color.Gray;
                                             tr.CharacterFormat.TextColor = System.Drawing.Color.White;
                                             tr.CharacterFormat.Bold = true;
                                             tabled1.Rows[0].IsHeader = true;
@@ -787,7 +787,7 @@ namespace Report
                                     tr.CharacterFormat.FontName = "等线";
                                     if (columns != 2)
                                     {
-                                        tabled1.Rows[0].Cells[i].CellFormat.BackColor = System.Drawing.Color.FromArgb(128, 128, 128);
+                                        tabled1.Rows[0].Cells[i].CellFormat.BackColor = System.Drawing.Color.Gray;
                                         tr.CharacterFormat.TextColor = System.Drawing.Color.White;
                                         tr.CharacterFormat.Bold = true;
                                         tabled1.Rows[0].IsHeader = true;
@@ -906,7 +906,7 @@ namespace Report
                                         tr.CharacterFormat.FontName = "等线";
                                         if (columns != 2 && i == 1)
                                         {
-                                            tabled1.Rows[i - 1].Cells[j - 1].CellFormat.BackColor = System.Drawing.Color.FromArgb(128, 128, 128);
+                                            tabled1.Rows[i - 1].Cells[j - 1].CellFormat.BackColor = System.Drawing.Color.Gray;
                                             tr.CharacterFormat.TextColor = System.Drawing.Color.White;
                                             tr.CharacterFormat.Bold = true;
                                             tabled1.Rows[i-1].IsHeader = true;
@@ -1345,8 +1345,8 @@ namespace Report
                                     if (pipeTableDone == 0)
                                     {
                                         pipeTableDone = 1;//说明在管段数据表输出了统一管材的数据表
-                                        doc.Add(HeaderAndFooterEvent.AddParagraph("   管 材 数 据 表", 0, 0, 0, 1.5f));
-                                        doc.Add(HeaderAndFooterEvent.AddParagraph("     ", 0, 0, 0, 0.5f));
+                                        doc.Add(HeaderAndFooterEvent.AddParagraph("   管 材 数 据 表", Element.ALIGN_LEFT, 0, 0, 1.5f));
+                                        doc.Add(HeaderAndFooterEvent.AddParagraph("     ", Element.ALIGN_LEFT, 0, 0, 0.5f));
                                         tabled1 = new PdfPTable(2);
                                         // With SplitLate false and SplitRows true, a row that does
                                         // not fit starts on the current page and continues on the
@@ -1397,8 +1397,8 @@ namespace Report
                                         tabled1 = null;
                                     }
 
-                                    doc.Add(HeaderAndFooterEvent.AddParagraph("   " + str, 0, 0, 0, 1.5f));
-                                    doc.Add(HeaderAndFooterEvent.AddParagraph("     ", 0, 0, 0, 0.5f));
+                                    doc.Add(HeaderAndFooterEvent.AddParagraph("   " + str, Element.ALIGN_LEFT, 0, 0, 1.5f));
+                                    doc.Add(HeaderAndFooterEvent.AddParagraph("     ", Element.ALIGN_LEFT, 0, 0, 0.5f));
 
                                     // One column fewer, because the material column is left out.
                                     tabled1 = new PdfPTable(columns - 1);
@@ -1436,7 +1436,7 @@ namespace Report
                                                 // cell is built, and it is set back to black before
                                                 // the next cell.
                                                 HeaderAndFooterEvent.SetFont(BaseColor.White, 12, iTextSharp.text.Font.NORMAL);
-                                                PdfPCell c = PdfCell(bt[i], 1, 1, 4F, 6F, new BaseColor(System.Drawing.Color.FromArgb(128, 128, 128)), 1, 1);
+                                                PdfPCell c = PdfCell(bt[i], 1, 1, 4F, 6F, BaseColor.Gray, 1, 1);
                                                 HeaderAndFooterEvent.SetFont(BaseColor.Black, 12, iTextSharp.text.Font.NORMAL);
                                                 tabled1.AddCell(c);
                                             }
@@ -1486,8 +1486,8 @@ namespace Report
                                     if (pipeTableDone == 0)
                                     {
                                         pipeTableDone = 1;
-                                        doc.Add(HeaderAndFooterEvent.AddParagraph("   管 材 数 据 表", 0, 0, 0, 1.5f));
-                                        doc.Add(HeaderAndFooterEvent.AddParagraph("     ", 0, 0, 0, 0.5f));
+                                        doc.Add(HeaderAndFooterEvent.AddParagraph("   管 材 数 据 表", Element.ALIGN_LEFT, 0, 0, 1.5f));
+                                        doc.Add(HeaderAndFooterEvent.AddParagraph("     ", Element.ALIGN_LEFT, 0, 0, 0.5f));
                                         tabled1 = new PdfPTable(2);
                                         tabled1.SplitLate = false;
                                         tabled1.SplitRows = true;
@@ -1505,7 +1505,7 @@ namespace Report
                                                 s2 = "管材代码";
                                             }
                                             HeaderAndFooterEvent.SetFont(BaseColor.White, 12, iTextSharp.text.Font.NORMAL);
-                                            PdfPCell c = PdfCell(s2, 1, 1, 4F, 6F, new BaseColor(System.Drawing.Color.FromArgb(128, 128, 128)), 1, 1);
+                                            PdfPCell c = PdfCell(s2, 1, 1, 4F, 6F, BaseColor.Gray, 1, 1);
                                             HeaderAndFooterEvent.SetFont(BaseColor.Black, 12, iTextSharp.text.Font.NORMAL);
                                             tabled1.AddCell(c);
                                         }
@@ -1523,8 +1523,8 @@ namespace Report
                                         tabled1 = null;
                                     }
 
-                                    doc.Add(HeaderAndFooterEvent.AddParagraph("   " + str, 0, 0, 0, 1.5f));
-                                    doc.Add(HeaderAndFooterEvent.AddParagraph("     ", 0, 0, 0, 0.5f));
+                                    doc.Add(HeaderAndFooterEvent.AddParagraph("   " + str, Element.ALIGN_LEFT, 0, 0, 1.5f));
+                                    doc.Add(HeaderAndFooterEvent.AddParagraph("     ", Element.ALIGN_LEFT, 0, 0, 0.5f));
 
                                     tabled1 = new PdfPTable(columns);
                                     tabled1.SplitLate = false;
@@ -1550,7 +1550,7 @@ namespace Report
                                             btm = "管材代码";
                                         }
                                         HeaderAndFooterEvent.SetFont(BaseColor.White, 12, iTextSharp.text.Font.NORMAL);
-                                        PdfPCell c = PdfCell(btm, 1, 1, 4F, 6F, new BaseColor(System.Drawing.Color.FromArgb(128, 128, 128)), 1, 1);
+                                        PdfPCell c = PdfCell(btm, 1, 1, 4F, 6F, BaseColor.Gray, 1, 1);
                                         HeaderAndFooterEvent.SetFont(BaseColor.Black, 12, iTextSharp.text.Font.NORMAL);
                                         tabled1.AddCell(c);
                                     }
@@ -1580,8 +1580,8 @@ namespace Report
                             }
                             else
                             {
-                                doc.Add(HeaderAndFooterEvent.AddParagraph("   " + str, 0, 0, 0, 1.5f));
-                                doc.Add(HeaderAndFooterEvent.AddParagraph("     ", 0, 0, 0, 0.5f));
+                                doc.Add(HeaderAndFooterEvent.AddParagraph("   " + str, Element.ALIGN_LEFT, 0, 0, 1.5f));
+                                doc.Add(HeaderAndFooterEvent.AddParagraph("     ", Element.ALIGN_LEFT, 0, 0, 0.5f));
 
                                 tabled1 = new PdfPTable(columns);
                                 tabled1.SplitLate = false;
@@ -1603,7 +1603,7 @@ namespace Report
                                     if (columns != 2)
                                     {
                                         HeaderAndFooterEvent.SetFont(BaseColor.White, 12, iTextSharp.text.Font.NORMAL);
-                                        PdfPCell c = PdfCell(bt[i], 1, 1, 4F, 6F, new BaseColor(System.Drawing.Color.FromArgb(128, 128, 128)), 1, 1);
+                                        PdfPCell c = PdfCell(bt[i], 1, 1, 4F, 6F, BaseColor.Gray, 1, 1);
                                         HeaderAndFooterEvent.SetFont(BaseColor.Black, 12, iTextSharp.text.Font.NORMAL);
                                         tabled1.AddCell(c);
                                     }
@@ -1636,8 +1636,8 @@ namespace Report
                         #region//长表格              
                         else
                         {
-                            doc.Add(HeaderAndFooterEvent.AddParagraph("   " + str, 0, 0, 0, 1.5f));
-                            doc.Add(HeaderAndFooterEvent.AddParagraph("     ", 0, 0, 0, 0.5f));
+                            doc.Add(HeaderAndFooterEvent.AddParagraph("   " + str, Element.ALIGN_LEFT, 0, 0, 1.5f));
+                            doc.Add(HeaderAndFooterEvent.AddParagraph("     ", Element.ALIGN_LEFT, 0, 0, 0.5f));
 
 
 
@@ -1711,7 +1711,7 @@ namespace Report
                                         if (columns != 2 && i == 1)
                                         {
                                             HeaderAndFooterEvent.SetFont(BaseColor.White, 12, iTextSharp.text.Font.NORMAL);
-                                            PdfPCell c = PdfCell(strs, 1, 1, 4F, 6F, new BaseColor(System.Drawing.Color.FromArgb(128, 128, 128)), 1, 1);
+                                            PdfPCell c = PdfCell(strs, 1, 1, 4F, 6F, BaseColor.Gray, 1, 1);
                                             HeaderAndFooterEvent.SetFont(BaseColor.Black, 12, iTextSharp.text.Font.NORMAL);
                                             tabled1.AddCell(c);
                                         }
@@ -1901,12 +1901,12 @@ namespace Report
             PdfPTable table = new PdfPTable(4);
 
             PdfPCell cell = new PdfPCell(new Phrase(Convert.ToString(1), headFont));
-            cell.HorizontalAlignment = 1;
+            cell.HorizontalAlignment = Element.ALIGN_CENTER;
             cell.Colspan = 2; // 占2列
             table.AddCell(cell);
 
             cell = new PdfPCell(new Phrase(Convert.ToString(2), leftFont));
-            cell.HorizontalAlignment = 1;
+            cell.HorizontalAlignment = Element.ALIGN_CENTER;
             cell.Rowspan = 2; // 占两行
             table.AddCell(cell);
 
