@@ -1861,16 +1861,16 @@ namespace Report
 
             for (int i = 0; i < pages.Count; i++)
             {
-                // For each output page: start it, run the page-end and page-start calls of
-                // HeaderAndFooterEvent, then draw the imported page.
+                // For each output page: start it, write its footer and header, then draw the
+                // imported page.
                 document.NewPage();
-                HeaderAndFooterEvent.OnEndPage1(writer, document);
-                HeaderAndFooterEvent.OnStartPage1(writer, document);
+                HeaderAndFooterEvent.WriteFooter(writer, document);
+                HeaderAndFooterEvent.WriteHeader(writer, document);
                 PdfImportedPage pageImport = pages[i];
                 cb.AddTemplate(pageImport, 0, 0);
             }
             // Called before document.Close, while the writer is still open.
-            HeaderAndFooterEvent.OnCloseDocument1(writer,document);
+            HeaderAndFooterEvent.WriteTotalPages(writer,document);
 
             document.Close();
         }

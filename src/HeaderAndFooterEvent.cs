@@ -46,21 +46,21 @@ namespace Report
 
         public override void OnStartPage(PdfWriter writer, Document document)
         {
-            OnStartPage1(writer, document);
+            WriteHeader(writer, document);
         }
 
         public override void OnEndPage(PdfWriter writer, Document document)
         {
-            OnEndPage1(writer, document);
+            WriteFooter(writer, document);
         }
 
         public override void OnCloseDocument(PdfWriter writer, Document document)
         {
-            OnCloseDocument1(writer, document);
+            WriteTotalPages(writer, document);
         }
 
         //页眉：右上角
-        public static void OnStartPage1(PdfWriter writer, Document document)
+        public static void WriteHeader(PdfWriter writer, Document document)
         {
             if (string.IsNullOrEmpty(HeaderRight))
             {
@@ -74,7 +74,7 @@ namespace Report
         }
 
         //页脚：第 N 页 / 共 在中线左边，总页数模板在中线右边
-        public static void OnEndPage1(PdfWriter writer, Document document)
+        public static void WriteFooter(PdfWriter writer, Document document)
         {
             lastPage = writer.PageNumber;
             if (!PAGE_NUMBER)
@@ -91,7 +91,7 @@ namespace Report
         }
 
         //写入总页数
-        public static void OnCloseDocument1(PdfWriter writer, Document document)
+        public static void WriteTotalPages(PdfWriter writer, Document document)
         {
             if (!PAGE_NUMBER)
             {
