@@ -966,11 +966,11 @@ namespace Report
                 // footer set on Sections[0] cover the appended template pages as well.
                 if (doc1.Sections != null && doc1.Sections.Count > 0)
                 {
-                    var sectionend = doc1.Sections[0];
+                    var firstSection = doc1.Sections[0];
 
                     // 添加页眉
 
-                    Spire.Doc.HeaderFooter header = sectionend.HeadersFooters.Header;
+                    Spire.Doc.HeaderFooter header = firstSection.HeadersFooters.Header;
 
                      Spire.Doc.Documents.Paragraph paragraphright = header.AddParagraph();
 
@@ -982,7 +982,7 @@ namespace Report
                       paragraphright.Format.HorizontalAlignment = Spire.Doc.Documents.HorizontalAlignment.Right;
 
                        // 添加页脚
-                    Spire.Doc.HeaderFooter footer = sectionend.HeadersFooters.Footer;
+                    Spire.Doc.HeaderFooter footer = firstSection.HeadersFooters.Footer;
 
                     Spire.Doc.Documents.Paragraph paragraph1 = footer.AddParagraph();
                     // The footer reads 第 X 页 / 共 Y 页. X and Y are PAGE and NUMPAGES fields, which
